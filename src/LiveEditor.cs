@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class LiveEditor : Jet.Singleton<LiveEditor>
 {
     /// <summary>
-    /// Nothing shown sets this, so SortObjects only sorts once it is marked dirty.
+    /// Set by RegisterObject, so SortObjects only sorts after something was added.
     /// </summary>
     private bool m_SortDirty = false;
 
@@ -24,12 +24,21 @@ public class LiveEditor : Jet.Singleton<LiveEditor>
 
     public void RegisterObject(object ob, string name, LiveEditorOnGUIDelegate callback)
     {
-        
+        LiveEditorObject editorObject = new LiveEditorObject();
+        editorObject.m_Object = ob;
+        editorObject.m_Name = name;
+        editorObject.m_Deleg = callback;
+        m_Objects.Add(editorObject);
+        m_SortDirty = true;
     }
 
     public void DeRegisterObject(object ob)
     {
-        
+        LiveEditorObject editorObject = FindObject(ob);
+        if (editorObject != null)
+        {
+            m_Objects.Remove(editorObject);
+        }
     }
 
     public LiveEditorObject FindObject(object ob)

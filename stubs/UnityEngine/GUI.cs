@@ -1,0 +1,36 @@
+// Stand-in for Unity: the immediate-mode GUI. Label keeps what was drawn this frame.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum TextClipping { Overflow, Clip }
+
+    public class GUIStyleState
+    {
+        public Color textColor = Color.black;
+    }
+
+    public class GUIStyle
+    {
+        public TextClipping clipping = TextClipping.Clip;
+        public GUIStyleState normal = new GUIStyleState();
+    }
+
+    public class GUISkin : Object
+    {
+        public GUIStyle label = new GUIStyle();
+    }
+
+    public static class GUI
+    {
+        internal static List<string> s_Labels = new List<string>();
+
+        public static GUISkin skin { get; set; } = new GUISkin();
+        public static int depth { get; set; }
+
+        /// <summary>The labels drawn in this frame's OnGUI pass, in order.</summary>
+        public static IList<string> labels { get { return s_Labels; } }
+
+        public static void Label(Rect position, string text) { s_Labels.Add(text); }
+    }
+}
