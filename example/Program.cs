@@ -27,6 +27,8 @@ public static class Program
         boot.AddComponent<DebugTools>();
         boot.AddComponent<Game>();
         boot.AddComponent<ScreenShotCapture>();
+        s_Renderer = boot.AddComponent<UnitySpriteRenderer>();
+        boot.AddComponent<MenuRoot>().m_SpriteRenderer = s_Renderer;
 
         string line;
         while ((line = input.ReadLine()) != null)
@@ -63,6 +65,7 @@ public static class Program
     }
 
     private static string s_LastLabels = null;
+    private static UnitySpriteRenderer s_Renderer;
 
     private static void PrintFrame()
     {
@@ -72,7 +75,7 @@ public static class Program
             SceneInfo info = Game.GetSceneInfo(id);
             if (info != null && info.m_FileName.Length > 0 && GameObject.Find(info.m_FileName) != null) scenes += " " + info.m_FileName;
         }
-        Console.WriteLine("--- frame " + UnityHost.frameCount + ", dt " + Time.deltaTime.ToString(CultureInfo.InvariantCulture) + ", scene:" + scenes);
+        Console.WriteLine("--- frame " + Time.frameCount + ", dt " + Time.deltaTime.ToString(CultureInfo.InvariantCulture) + ", scene:" + scenes + ", sprites: " + s_Renderer.GetSprites().Count);
         string labels = string.Join("\n", GUI.labels) + " " + GUI.skin.label.normal.textColor;
         if (labels == s_LastLabels)
         {

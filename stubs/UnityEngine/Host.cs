@@ -8,6 +8,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get; set; } = 1.0f / 60.0f;
+
+        /// <summary>The frame being run, counted from 1; UnityHost.RunFrame moves it on.</summary>
+        public static int frameCount { get; internal set; }
     }
 
     public static class Screen

@@ -11,9 +11,6 @@ namespace UnityEngine
         internal static List<GameObject> s_Objects = new List<GameObject>();
         private static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
-        /// <summary>Number of frames run so far.</summary>
-        public static int frameCount { get; private set; }
-
         /// <summary>
         /// One frame: every live, enabled component gets Start once before its first call, then
         /// Update, LateUpdate, OnGUI and OnPostRender, each pass over the components alive at
@@ -21,12 +18,12 @@ namespace UnityEngine
         /// </summary>
         public static void RunFrame()
         {
+            Time.frameCount++;
             Call("Update");
             Call("LateUpdate");
             GUI.s_Labels.Clear();
             Call("OnGUI");
             Call("OnPostRender");
-            frameCount++;
         }
 
         /// <summary>Destroys every object, so a new scene can be built.</summary>
@@ -34,7 +31,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in s_Objects.ToArray()) Object.Destroy(go);
             GUI.s_Labels.Clear();
-            frameCount = 0;
+            Time.frameCount = 0;
         }
 
         private static void Call(string method)

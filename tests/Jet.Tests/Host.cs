@@ -27,6 +27,16 @@ namespace Jet.Tests
             Console.SetOut(m_Console);
         }
 
+        /// <summary>The boot scene's MenuRoot with the renderer wired in, started.</summary>
+        protected static UnitySpriteRenderer StartMenuRoot()
+        {
+            GameObject go = new GameObject("MenuRoot");
+            UnitySpriteRenderer renderer = go.AddComponent<UnitySpriteRenderer>();
+            go.AddComponent<MenuRoot>().m_SpriteRenderer = renderer;
+            UnityHost.RunFrame();
+            return renderer;
+        }
+
         protected static Touch Finger(int id, TouchPhase phase, float x, float y)
         {
             Touch t = new Touch();
