@@ -76,16 +76,13 @@ public static class Program
             if (info != null && info.m_FileName.Length > 0 && GameObject.Find(info.m_FileName) != null) scenes += " " + info.m_FileName;
         }
         Console.WriteLine("--- frame " + Time.frameCount + ", dt " + Time.deltaTime.ToString(CultureInfo.InvariantCulture) + ", scene:" + scenes + ", sprites: " + s_Renderer.GetSprites().Count);
-        string labels = string.Join("\n", GUI.labels) + " " + GUI.skin.label.normal.textColor;
-        if (labels == s_LastLabels)
+        string labels = string.Empty;
+        for (int i = 0; i < GUI.labels.Count; i++)
         {
-            Console.WriteLine("  labels as in the frame before");
-            return;
+            Rect at = GUI.labelPositions[i];
+            labels += "  label in " + GUI.skin.label.normal.textColor + " at (" + at.x + ", " + at.y + "): " + GUI.labels[i].TrimEnd('\n').Replace("\n", "\n         ") + "\n";
         }
+        Console.Write(labels == s_LastLabels ? "  labels as in the frame before\n" : labels);
         s_LastLabels = labels;
-        foreach (string label in GUI.labels)
-        {
-            Console.WriteLine("  label in " + GUI.skin.label.normal.textColor + ": " + label.TrimEnd('\n').Replace("\n", "\n         "));
-        }
     }
 }

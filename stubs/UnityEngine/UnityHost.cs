@@ -21,7 +21,7 @@ namespace UnityEngine
             Time.frameCount++;
             Call("Update");
             Call("LateUpdate");
-            GUI.s_Labels.Clear();
+            GUI.Clear();
             Call("OnGUI");
             Call("OnPostRender");
         }
@@ -30,7 +30,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (GameObject go in s_Objects.ToArray()) Object.Destroy(go);
-            GUI.s_Labels.Clear();
+            GUI.Clear();
             Time.frameCount = 0;
         }
 

@@ -138,7 +138,8 @@ namespace Jet.Menus
         // Convert.ToInt32 throws on a non-numeric vertical value. Any non-zero value switches the
         // panel to vertical scrolling.
         int iVal = Convert.ToInt32(element.GetAttribute(sAttribName));
-        if(iVal != 0)  m_VelocityMask.Set(0.0f, 1.0f, 0.0f, 0.0f);
+        m_Vertical = (iVal != 0);
+        if(m_Vertical)  m_VelocityMask.Set(0.0f, 1.0f, 0.0f, 0.0f);
       }
 
       // Check for clip box
@@ -542,7 +543,7 @@ namespace Jet.Menus
         if(m_Recycling)
         {
           // Work out how many elements are off the screen (by count)
-          iRemainingSize = m_VirtualSize - ( (int)((m_ScrollAreaBR.x - m_ScrollAreaTL.x) / m_Spacing.x) + 2);
+          iRemainingSize = m_VirtualSize - ( (int)((m_ScrollAreaBR.y - m_ScrollAreaTL.y) / m_Spacing.y) + 2);
         }
 
           float     fBottomMax = -(v2BR.y - v2TL.y) + (m_ScrollAreaBR.y - m_ScrollAreaTL.y) - m_Border - iRemainingSize * m_Spacing.y;
