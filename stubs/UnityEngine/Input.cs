@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Ended }
 
-    public enum KeyCode { None = 0, Escape = 27, Space = 32, R = 114 }
+    public enum KeyCode { R = 114 }
 
     public struct Touch
     {

@@ -50,7 +50,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -72,9 +71,6 @@ namespace UnityEngine
                 if (value != null) value.m_Children.Add(this);
             }
         }
-
-        public int childCount { get { return m_Children.Count; } }
-        public Transform GetChild(int index) { return m_Children[index]; }
     }
 
     public class GameObject : Object

@@ -58,9 +58,7 @@ namespace UnityEngine
     {
         private Dictionary<string, Texture> m_Textures = new Dictionary<string, Texture>();
 
-        public Shader shader { get; private set; }
-
-        public Material(Shader shader) { this.shader = shader; }
+        public Material(Shader shader) { }
 
         public Texture mainTexture { get { return GetTexture("_MainTex"); } }
 

@@ -12,7 +12,7 @@ namespace UnityEngine
         private static Dictionary<string, MethodInfo> s_Methods = new Dictionary<string, MethodInfo>();
 
         /// <summary>
-        /// One frame: every live, enabled component gets Start once before its first call, then
+        /// One frame: every live component gets Start once before its first call, then
         /// Update, LateUpdate, OnGUI and OnPostRender, each pass over the components alive at
         /// its start, so components added during the frame take part in the later passes.
         /// </summary>
@@ -40,8 +40,7 @@ namespace UnityEngine
             foreach (GameObject go in s_Objects.ToArray()) components.AddRange(go.m_Components);
             foreach (Component c in components)
             {
-                Behaviour b = c as Behaviour;
-                if (c.m_Destroyed || (b != null && !b.enabled)) continue;
+                if (c.m_Destroyed) continue;
                 if (!c.m_Started)
                 {
                     c.m_Started = true;

@@ -92,9 +92,7 @@ namespace UnityEngine
             }
         }
 
-        public static Vector4 zero { get { return new Vector4(0, 0, 0, 0); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z + w * w; } }
-        public float magnitude { get { return (float)Math.Sqrt(sqrMagnitude); } }
 
         public void Set(float newX, float newY, float newZ, float newW) { x = newX; y = newY; z = newZ; w = newW; }
 
