@@ -74,10 +74,13 @@ namespace Jet.SVG
 			}
 		}
 
-		private static float Number( XmlElement e, string attribute )
+		/// <summary>
+		/// The attribute's number, missing when it has none.
+		/// </summary>
+		internal static float Number( XmlElement e, string attribute, float missing = 0.0f )
 		{
 			string value = e.GetAttribute(attribute);
-			return value.Length > 0 ? float.Parse(value, CultureInfo.InvariantCulture) : 0.0f;
+			return value.Length > 0 ? float.Parse(value, CultureInfo.InvariantCulture) : missing;
 		}
 
 		public SVGHierarchy GetHierarchy()
@@ -111,6 +114,25 @@ namespace Jet.SVG
 		public SVGText FindText( string id )
 		{
 			return Find(id) as SVGText;
+		}
+
+		/// <summary>
+		/// Binds a version 2 animation: a track's binding is its node's index in the hierarchy.
+		/// The node's id holds that index (the high bits set, so it is never 0), and each
+		/// sequence's remap takes it to the sequence's own track.
+		/// </summary>
+		public static void BindHierarchyToAnimation( SVGHierarchy hierarchy, SVGAnimationResource animation )
+		{
+			for (int s = 0; s < animation.GetNumSequences(); s++)
+			{
+				SVGAnimation<SVGAnimationFrame> sequence = animation.GetSequence(s);
+				for (int i = 0; i < sequence.NumNodes(); i++)
+				{
+					int binding = sequence.GetNode(i).GetBinding();
+					hierarchy.GetHierarchyNode(binding).SetAnimationId(binding | unchecked((int)0xffff0000));
+					sequence.SetRemap(binding, i);
+				}
+			}
 		}
 	}
 }

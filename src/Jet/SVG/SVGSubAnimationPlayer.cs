@@ -135,10 +135,10 @@ namespace Jet.SVG
         public void ClearSequenceQueue()
         {
             // Keeps the entry currently playing, which is the last element, and drops everything
-            // queued after it.
+            // queued to play after it, which sits before it in the list.
             while (m_AnimInfo.Count > 1)
             {
-                m_AnimInfo.RemoveAt(m_AnimInfo.Count - 1);
+                m_AnimInfo.RemoveAt(0);
             }
         }
 
