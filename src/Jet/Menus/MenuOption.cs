@@ -54,7 +54,10 @@ namespace Jet.Menus
         return;
       }
 
+      // Only a touch beginning, or a focused touch ending, needs to know where the option is.
       TouchData touch = MenuControllers.GetTouchData(0);
+      if(!touch.touchThisFrame && !(touch.releaseThisFrame && m_Focus))   return;
+
       Vector2 tl, br;
       m_Entity.GetBounds(out tl, out br);
       bool inside = layer.PointInBounds(layer.GetSVGPos(0, false), tl, br);
@@ -62,7 +65,7 @@ namespace Jet.Menus
       {
         m_Focus = inside;
       }
-      else if(touch.releaseThisFrame && m_Focus)
+      else
       {
         m_Focus = false;
         if(inside && m_Action != null)  m_Action.Run(layer.GetMenus());

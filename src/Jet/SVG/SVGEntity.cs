@@ -126,8 +126,10 @@ namespace Jet.SVG
 		public void GetBounds( out Vector2 tl, out Vector2 br )
 		{
 			bool any = false;
-			tl = br = GetWorldPosition();
+			tl = br = Vector2.zero;
 			GrowBounds(ref any, ref tl, ref br);
+			if (!any)
+				tl = br = GetWorldPosition();
 		}
 
 		private void GrowBounds( ref bool any, ref Vector2 tl, ref Vector2 br )
