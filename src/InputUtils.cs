@@ -83,6 +83,7 @@ public class InputUtils
                 {
                     tdata[existingTouchIndex].touchDown = false;
                     tdata[existingTouchIndex].releaseThisFrame = true;
+                    tdata[existingTouchIndex].fingerId = -1;
                 }
                 // Position is only updated while down, so on release it keeps the last position
                 // seen while held.

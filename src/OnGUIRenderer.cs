@@ -25,11 +25,11 @@ public class OnGUIRenderer : MonoBehaviour
     {
         for( int i = 0; i < m_SVGEntities.Count; ++i )
         {
-            // A removal while iterating shifts the next entry into index i, and the loop then
-            // skips it for this pass.
+            // A removal shifts the next entry into index i, so i steps back to visit it.
             if( m_SVGEntities[i] == null )
             {
                 DeRegisterItem(m_SVGEntities[i]);
+                --i;
                 continue;
             }
 

@@ -80,6 +80,11 @@ namespace Jet.Tests
             Assert.True(slots[0].releaseThisFrame);
             Assert.Equal(new Vector3(11, 21, 0), slots[0].position);
 
+            // The released slot is free again for a finger with a new id.
+            Input.touches = new[] { Finger(8, TouchPhase.Began, 60, 70) };
+            Assert.Equal(2, InputUtils.PollTouchData(slots));
+            Assert.Equal(new Vector3(60, 70, 0), slots[0].position);
+
             InputManager.Instance().ConsumeInput();
             Assert.True(InputManager.Instance().IsInputConsumed());
             InputManager.Instance().UnConsumeInput();

@@ -6,9 +6,10 @@ namespace System.Threading.Tasks
     public class TaskBase
     {
         /// <summary>
-        /// Shared by every task. Reading Id bumps it, so two reads of one task give 1 then 2.
+        /// Shared by every task. Each new task takes the next value as its Id.
         /// </summary>
         protected static int ms_Id = 0;
+        private int m_Id = ++ms_Id;
         /// <summary>
         /// One factory is shared by all callers through Factory.
         /// </summary>
@@ -22,7 +23,7 @@ namespace System.Threading.Tasks
         {
             get
             {
-                return ++ms_Id;
+                return m_Id;
             }
         }
 
