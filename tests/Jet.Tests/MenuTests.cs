@@ -48,6 +48,14 @@ namespace Jet.Tests
             UnityHost.RunFrame();
             Assert.True(menus.MenuFinished());
 
+            // Asked to, the manager terminates the scene once the last page has exited.
+            menus.StartMenu("Main");
+            UnityHost.RunFrame();
+            menus.TerminateSceneWhenFinished();
+            menus.StartMenu((MenuPage)null);
+            UnityHost.RunFrame();
+            Assert.False(menus.MenuFinished() || menus.IsIdle());
+
             menus.SetControllerForPlayer(1, 3);
             Assert.Equal(3, menus.GetControllerForPlayer(1));
 
@@ -184,9 +192,9 @@ namespace Jet.Tests
             MenuLayer layer;
             List<RecordingOption> options;
             MenuScrollPanel panel = Panel(VerticalList, 20, out layer, out options);
-            // Ends 11 slots past the screen: -380 + 768 - 200 - 11 * 100.
+            // Ends 15 slots past the clip box: -380 + 300 - 200 - 15 * 100.
             panel.LockScrollOffset(new Vector4(0, -5000));
-            Assert.Equal(-912, panel.GetScrollOffset().y, 3);
+            Assert.Equal(-1780, panel.GetScrollOffset().y, 3);
             panel.LockScrollOffset(new Vector4(0, 50));
             Assert.Equal(0, panel.GetScrollOffset().y);
 

@@ -523,10 +523,12 @@ namespace Jet.Menus
       m_AnimateToLockedPos = animateTransition;
       m_ReleaseLockWhenAnimatedToLockPos = releaseLockWhenAnimated;
 
-      // This always uses the full-screen area, even when a clip box set the area in SetMenuData or
-      // Reset.
-      m_ScrollAreaTL = (Vector3)GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
-      m_ScrollAreaBR = (Vector3)GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+      // A clip box keeps the area that SetMenuData or Reset took from it.
+      if(m_ClipBox == null || m_FullScreen == true)
+      {
+        m_ScrollAreaTL = (Vector3)GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+        m_ScrollAreaBR = (Vector3)GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+      }
 
       // In case start position wasn't retrieved by this point
       GetStartPositionAndSpacing();

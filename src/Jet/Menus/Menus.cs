@@ -349,7 +349,7 @@ namespace Jet.Menus
     Menu manager utilities access BY MENU PAGES
 
     ========================================================================================================*/
-    private void SetTerminateDelay(float t)
+    public void SetTerminateDelay(float t)
     {
       m_TerminateDelay = t;
     }
@@ -435,7 +435,7 @@ namespace Jet.Menus
     When the menu has finished (no more menu pages) Terminate the scene
 
     ========================================================================================================*/
-    private void TerminateSceneWhenFinished()   { m_TerminateSceneWhenFinished = true; }
+    public void TerminateSceneWhenFinished()   { m_TerminateSceneWhenFinished = true; }
 
 
     /*========================================================================================================
