@@ -177,6 +177,12 @@ namespace Jet.Tests
             Assert.Equal(new Vector2(312, 200), (Vector2)option1.GetPivot().GetPosition());
             Assert.True(option1.GetPivot().GetRotation() == Quaternion.Euler(0, 0, 90));
             Assert.Equal(new Vector2(0, 100), (Vector2)option1.GetPosition());
+
+            // A group with no members in the hierarchy binds the single track to its pivot.
+            SVGGroup empty = new SVGGroup();
+            m_Svg.GetHierarchy().AddChild(empty);
+            player.BindToGroup(empty);
+            Assert.Equal(Id(0), empty.GetPivot().GetAnimationId());
         }
 
         [Fact]

@@ -60,6 +60,20 @@ namespace Jet.Tests
             Assert.Null(b.Parent());
             Assert.Same(c, parent.LastChild());
 
+            // Searches by name pass over nodes that were never named.
+            GeNode root = new GeNode(), first = new GeNode(), named = new GeNode(), last = new GeNode();
+            named.SetName("Named");
+            root.AddChild(first);
+            root.AddChild(new GeNode());
+            root.AddChild(named);
+            root.AddChild(new GeNode());
+            root.AddChild(last);
+            Assert.Same(named, root.FirstChild("Named"));
+            Assert.Same(named, root.LastChild("Named"));
+            Assert.Same(named, first.NextSibling("Named"));
+            Assert.Same(named, last.PreviousSibling("Named"));
+            Assert.Null(root.FirstChild("Missing"));
+
             parent.SetPosition(new Vector4(10, 0));
             parent.SetRotation(Mathf.PI / 2);
             parent.SetScale(2);

@@ -180,7 +180,7 @@ namespace Jet.SVG
 		{
 			for(GeNode n = m_FirstChild; n != null; n = n.m_Next)
 			{
-				if(n.GetName().Equals(value))
+				if(n.GetName() == value)
 					return n;
 			}
 			return null;
@@ -195,7 +195,7 @@ namespace Jet.SVG
 		{
 			for(GeNode n = m_LastChild; n != null; n = n.m_Prev)
 			{
-				if(n.GetName().Equals(value))
+				if(n.GetName() == value)
 					return n;
 			}
 			return null;
@@ -210,7 +210,7 @@ namespace Jet.SVG
 		{
 			for(GeNode n = m_Prev; n != null; n = n.m_Prev)
 			{
-				if(n.GetName().Equals(value))
+				if(n.GetName() == value)
 					return n;
 			}
 			return null;
@@ -225,7 +225,7 @@ namespace Jet.SVG
 		{
 			for(GeNode n = m_Next; n != null; n = n.m_Next)
 			{
-				if(n.GetName().Equals(value))
+				if(n.GetName() == value)
 					return n;
 			}
 			return null;

@@ -331,7 +331,7 @@ namespace Jet.SVG
 		/// <summary>
 		/// Returns the first and last hierarchy indices of nodes whose parent-group chain reaches
 		/// Group. Nodes lying between them are inside the range even if they are outside the group.
-		/// Both are -1 when the group has no members.
+		/// When the group has no members, start is 0 and end is -1: an empty range.
 		/// </summary>
 		void GetHierarchyGroupRange( SVGGroup Group, SVGHierarchy Hierarchy, out int start, out int end )
 		{
@@ -354,6 +354,7 @@ namespace Jet.SVG
 			if ( start == -1 )
 			{
 				Debug.Assert(false, "Bind Failed.. no group members in hierarchy?!\n");
+				start = 0;
 				return;
 			}
 		}
