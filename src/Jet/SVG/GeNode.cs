@@ -19,7 +19,7 @@ namespace Jet.SVG
 		public int	m_UID;
 		string		m_Name;
 
-		protected TransformFrame	bk = new TransformFrame( null );
+		protected TransformFrame	m_Frame = new TransformFrame( null );
 
 		public GeNode()
 		{
@@ -294,13 +294,13 @@ namespace Jet.SVG
 			// Next is read before the child is destroyed, because Destroy changes the child's
 			// links.
 			GeNode	child = m_FirstChild;
-			GeNode	prevSibling = null;
+			GeNode	nextSibling = null;
 			
 			while (child != null) {
-				prevSibling = child.NextSibling();
+				nextSibling = child.NextSibling();
 				child.DestroyHierarchy();
 				child.Destroy();
-				child = prevSibling;
+				child = nextSibling;
 			}
 			
 		}
@@ -323,11 +323,11 @@ namespace Jet.SVG
 			if(parent != null)
 			{
 				// Keeps the transform frame hierarchy in step with the node hierarchy.
-				bk.SetParent( parent.bk );
+				m_Frame.SetParent( parent.m_Frame );
 				TouchHierarchy();
 			}
 			else
-				bk.SetParent( null );
+				m_Frame.SetParent( null );
 		}
 
 		#endregion
@@ -335,16 +335,16 @@ namespace Jet.SVG
 
 		#region Fast wrappers
 
-		public Vector4		GetPos()										{ return bk.GetPos();	}
-		public void			SetPos( Vector4 pos )							{ bk.SetPos( pos );		}
-		public Quaternion	GetRot()										{ return bk.GetRot();	}
-		public void			SetRot( Quaternion rot )						{ bk.SetRot( rot );		}
-		public void 		SetScale( Vector4 s )							{ bk.SetScale( s );		}
+		public Vector4		GetPos()										{ return m_Frame.GetPos();	}
+		public void			SetPos( Vector4 pos )							{ m_Frame.SetPos( pos );		}
+		public Quaternion	GetRot()										{ return m_Frame.GetRot();	}
+		public void			SetRot( Quaternion rot )						{ m_Frame.SetRot( rot );		}
+		public void 		SetScale( Vector4 s )							{ m_Frame.SetScale( s );		}
 		/// <summary>
 		/// w is set to 1, so only x, y and z scale.
 		/// </summary>
-		public void			SetScale( float s )								{ bk.SetScale( new Vector4(s, s, s, 1) );		}
-		public virtual Vector4		GetScale()								{ return bk.GetScale();	}
+		public void			SetScale( float s )								{ m_Frame.SetScale( new Vector4(s, s, s, 1) );		}
+		public virtual Vector4		GetScale()								{ return m_Frame.GetScale();	}
 
 		public void			SetAnimationId( int id )						{ m_Id = id;		}
 		public int			GetAnimationId()								{ return m_Id;		}
@@ -353,8 +353,8 @@ namespace Jet.SVG
 
 
 		#region Transform access
-		public Matrix4x4	GetLTM() { return bk.GetLocalMatrix();	}
-		public TransformFrame	GetPivot()									{ return bk;		}
+		public Matrix4x4	GetLTM() { return m_Frame.GetLocalMatrix();	}
+		public TransformFrame	GetPivot()									{ return m_Frame;		}
 
 		#endregion
 	}

@@ -111,7 +111,7 @@ namespace Jet.SVG
 		public Matrix4x4 GetWorldMatrix()
 		{
 			SVGMetrics.WorldMatrixCalculated++;
-			return bk.GetWorldMatrix();
+			return m_Frame.GetWorldMatrix();
 		}
 
 		public Vector4 GetWorldPosition()

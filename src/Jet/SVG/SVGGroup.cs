@@ -18,13 +18,13 @@ namespace Jet.SVG
 
 		public Vector4 GetOffset()
 		{
-			return bk.GetChildOffset();
+			return m_Frame.GetChildOffset();
 		}
 
 		public void SetOffset( Vector4 offset )
 		{
 			SVGMetrics.NodesTouched++;
-			bk.SetChildOffset(offset);
+			m_Frame.SetChildOffset(offset);
 		}
 
 		/// <summary>
