@@ -50,11 +50,9 @@ namespace Jet.SVG
 		{
 			m_Animation = resource;
 
-			SVGAnimation<SVGAnimationFrame> animation = null;
 			if (m_Animation != null)
 			{
-				animation = m_Animation.GetSequence(0);
-				SetSequence(animation);
+				SetSequence(m_Animation.GetSequence(0));
 			}
 		}
 
@@ -281,15 +279,15 @@ namespace Jet.SVG
 				}
 				else
 				{
-					SVGAnimation< SVGAnimationFrame > player = m_Controller.GetAnimation();
-					if ( player != null )
+					SVGAnimation< SVGAnimationFrame > animation = m_Controller.GetAnimation();
+					if ( animation != null )
 					{
 						int numHierarchyNodes = hierarchy.GetNumHierarchyNodes();
 						int numBound = 0;
-						int numAnimationNodes = player.NumNodes();
+						int numAnimationNodes = animation.NumNodes();
 						for( int i = 0; i < numAnimationNodes; i++ )
 						{
-							AnimNode<SVGAnimationFrame> node = player.GetNode(i);
+							AnimNode<SVGAnimationFrame> node = animation.GetNode(i);
 							string nodeName = node.GetName();
 							bool found = false;
 							for( int j = 0; j < numHierarchyNodes; j++ )
@@ -303,12 +301,12 @@ namespace Jet.SVG
 									if ( hierarchyNode.GetName() == nodeName )
 									{
 										int current = hierarchyNode.GetAnimationId();
-										int hi16 = current & 0xffff;
+										int boundTrack = current & 0xffff;
 										// A node is claimed only if it is unbound or already holds
 										// this track. Two tracks with the same name therefore bind
 										// to successive nodes with that name rather than both
 										// binding to the first.
-										if ( current == 0 || hi16 == i )
+										if ( current == 0 || boundTrack == i )
 										{
 											// The low 16 bits hold the track index and the high 16
 											// bits are all set, so the id is never zero, even for
@@ -365,12 +363,12 @@ namespace Jet.SVG
 			m_Hierarchy = Group;
 			if ( m_Hierarchy != null )
 			{
-				SVGAnimation< SVGAnimationFrame > player = m_Controller.GetAnimation();
+				SVGAnimation< SVGAnimationFrame > animation = m_Controller.GetAnimation();
 
 				SVGHierarchy Root = m_Hierarchy.GetRoot();
-				if ( player != null )
+				if ( animation != null )
 				{
-					int numNodes = player.NumNodes();
+					int numNodes = animation.NumNodes();
 					//start and end indice of hierarchy group
 					int start = -1;
 					int end = -1;
@@ -383,7 +381,7 @@ namespace Jet.SVG
 
 					for( int i = 0; i < numNodes; i++ )
 					{
-						AnimNode<SVGAnimationFrame> node = player.GetNode(i);
+						AnimNode<SVGAnimationFrame> node = animation.GetNode(i);
 						string nodeName = node.GetName();
 						bool found = false;
 
@@ -394,11 +392,9 @@ namespace Jet.SVG
 							bool isGroup = entityType == typeof(SVGEntity) || entityType.IsSubclassOf( typeof(SVGEntity) );
 							if ( isGroup )
 							{
-								SVGEntity svgEntity = entity as SVGEntity;
-
-								if ( found == false && (svgEntity.GetName() == nodeName || ignoreNames) )
+								if ( found == false && (entity.GetName() == nodeName || ignoreNames) )
 								{
-									svgEntity.SetAnimationId( i | unchecked((int)0xffff0000) );
+									entity.SetAnimationId( i | unchecked((int)0xffff0000) );
 									found = true;
 									// The next track searches only after the node just matched, so
 									// tracks bind in hierarchy order. With ignoreNames, track k
@@ -412,15 +408,14 @@ namespace Jet.SVG
 						// instead, creating the pivot if the group has none.
 						if ( !found && numNodes == 1 && Group != null ) // if animation is single node and we didn't find a node, then use ourselves as the node..
 						{
-							SVGGroup group = Group as SVGGroup;
-							SVGEntity node2 = group.GetPivot() as SVGEntity;
-							if ( node2 == null )
+							SVGEntity pivot = Group.GetPivot();
+							if ( pivot == null )
 							{
 								//create the pivot
-								node2 = group.CreatePivot();
+								pivot = Group.CreatePivot();
 							}
 
-							node2.SetAnimationId( i | unchecked((int)0xffff0000) );
+							pivot.SetAnimationId( i | unchecked((int)0xffff0000) );
 						}
 					}
 				}
@@ -456,7 +451,7 @@ namespace Jet.SVG
 			{
 				// Caps one tick at 0.08 s, so a long frame stall cannot jump the sequence ahead.
 				// For example, a 0.5 s hitch at rate 2 advances only 0.16 s.
-				delta = Mathf.Min(delta, 0.08f);
+				delta = Mathf.Min(delta, EngineConfig.SVG_MAX_ANIMATION_DELTA);
 
 				float deltaTime = delta * m_PlayRate;
 				if ( deltaTime != 0 )
@@ -496,22 +491,22 @@ namespace Jet.SVG
 				{
 					int handle = animationId & 0xffff;
 
-					SVGAnimation< SVGAnimationFrame > player = m_Controller.GetAnimation();
+					SVGAnimation< SVGAnimationFrame > animation = m_Controller.GetAnimation();
 
-					if ( player != null )
+					if ( animation != null )
 					{
 						//Render World could remap animation ids, we need to grab the correct id
-						if ( player.NumRemaps() > 0 )
+						if ( animation.NumRemaps() > 0 )
 						{
 							// Ids stored at bind time are track indices. The current sequence may
 							// map them to other tracks.
-							handle = player.GetRemap( handle );
+							handle = animation.GetRemap( handle );
 						}
 					}
 
-					int numFrames = player != null ? player.NumNodes() : 0;
+					int numNodes = animation != null ? animation.NumNodes() : 0;
 					// Ids outside the current sequence's track range leave the entity untouched.
-					if ( numFrames > 0 && handle >= 0 && handle < numFrames )
+					if ( numNodes > 0 && handle >= 0 && handle < numNodes )
 					{
 
 						SVGAnimationFrame frame = m_Controller.GetState(handle).Output();
@@ -528,12 +523,10 @@ namespace Jet.SVG
 							entity.SetPosition( new Vector4(frame.m_Position[0], frame.m_Position[1]) );
 						}
 						// rotation
-						Quaternion rot;
-						rot = new Quaternion();
 						// m_Rotation is in radians and Euler takes degrees, so π/2 becomes 90.
 						// This quaternion is used only to decide whether the entity needs a new
 						// rotation.
-						rot = Quaternion.Euler( 0.0f, 0.0f, frame.m_Rotation * 57.29578f );
+						Quaternion rot = Quaternion.Euler( 0.0f, 0.0f, frame.m_Rotation * 57.29578f );
 
 						if ( r != rot)
 						{
