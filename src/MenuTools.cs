@@ -35,8 +35,7 @@ public class MenuTools
     m_SVGText.SetNumber(number, format);
     // The formatted text is copied into a new string, so a later call on the shared SVGText does
     // not alter an earlier result.
-    string s = new string(m_SVGText.GetText().ToCharArray());
-    return s;
+    return new string(m_SVGText.GetText().ToCharArray());
   }
 
 }

@@ -148,12 +148,10 @@ namespace Jet.SVG
 				m_TexCoord[1].x = uvRange.x + uvRange.z;
 				m_TexCoord[1].y = uvRange.y + uvRange.w;
 
-				int spriteCount = 0;
 				for (int i=0;i<m_NumSprites;i++)
 				{
 					// All sprites share one material, so every segment draws from the same page.
 					m_Sprite[i].SetMaterial(pMaterial);
-					spriteCount++;
 				}
 			}
 			else
@@ -227,7 +225,6 @@ namespace Jet.SVG
 			{
 				m_ImageDirty = false;
 				m_Flags.m_MetricsDirty = 0; // done metrics
-				UnityEngine.Vector2[] pVerts = new UnityEngine.Vector2[2];
 
 				UnityEngine.Vector3 outerRadiusPosition = new UnityEngine.Vector3(0, -m_Radius);
 				UnityEngine.Vector3 innerRadiusPosition = new UnityEngine.Vector3(0, -m_InnerRadius);
@@ -257,7 +254,6 @@ namespace Jet.SVG
 
 						for (int i = 0; i < 4; ++i)
 						{
-							m_TmpCoords[i] = m_TmpCoords[i];
 							m_TmpCoords[i] = matrix.MultiplyPoint3x4(m_TmpCoords[i]);
 							// Adds the matrix's fourth row after the 3x4 transform, which already
 							// applies column translation.
