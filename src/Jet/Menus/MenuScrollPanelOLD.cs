@@ -171,15 +171,15 @@ namespace Jet.Menus
         Vector2 v2TL, v2BR;
         m_ClipBox.GetBounds(out v2TL, out v2BR);
 
-        m_ScrollAreaTL = (Vector3)((Vector4)v2TL);
-        m_ScrollAreaBR = (Vector3)((Vector4)v2BR);
+        m_ScrollAreaTL = v2TL;
+        m_ScrollAreaBR = v2BR;
       }
       else
       {
         // GetLayer() must already be set, because this branch converts screen fractions to SVG
         // space.
-        m_ScrollAreaTL = (Vector3)GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
-        m_ScrollAreaBR = (Vector3)GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+        m_ScrollAreaTL = GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+        m_ScrollAreaBR = GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
       }
 
       // Work out border
@@ -207,8 +207,8 @@ namespace Jet.Menus
       // Example: y positions 10 and 50 give a spacing of 40 and a start of 10.
       if(m_GotStartPositionAndSpacing == false && m_MenuOptions.Count >= 2 && m_MenuOptions[0] != null && m_MenuOptions[1] != null)
       {
-        m_StartPosition = (Vector3)m_MenuOptions[0].GetEntity().GetPosition();
-        m_Spacing = (Vector3)(m_MenuOptions[1].GetEntity().GetPosition() - m_MenuOptions[0].GetEntity().GetPosition());
+        m_StartPosition = m_MenuOptions[0].GetEntity().GetPosition();
+        m_Spacing = m_MenuOptions[1].GetEntity().GetPosition() - m_MenuOptions[0].GetEntity().GetPosition();
 
         m_GotStartPositionAndSpacing = true;
       }
@@ -300,8 +300,8 @@ namespace Jet.Menus
 
         // Frame displacement divided by the poll rate gives velocity in units per second, so the
         // release keeps the finger's speed.
-        Vector4 v2Speed = (Vector4)(v2Pos - m_LastPos);
-        m_Velocity = v2Speed / g_PollRate;
+        Vector4 v4Speed = v2Pos - m_LastPos;
+        m_Velocity = v4Speed / g_PollRate;
 
         // Mask velocity to certian axis
         m_Velocity.x *= m_VelocityMask.x;
@@ -466,7 +466,7 @@ namespace Jet.Menus
             m_StartIndex ++;
 
             // Move item to new place
-            m_MenuOptions[m_OptionIndex].GetEntity().SetPosition((Vector4)v3NewOptionPosition);
+            m_MenuOptions[m_OptionIndex].GetEntity().SetPosition(v3NewOptionPosition);
             // After the increment, the tail holds virtual item m_StartIndex + Count - 1.
             m_MenuOptions[m_OptionIndex].Refresh(m_StartIndex + m_MenuOptions.Count - 1);
 
@@ -488,7 +488,7 @@ namespace Jet.Menus
             if((--m_OptionIndex) < 0)     m_OptionIndex = m_MenuOptions.Count - 1;
 
             // Move
-            m_MenuOptions[m_OptionIndex].GetEntity().SetPosition((Vector4)v3NewOptionPosition);
+            m_MenuOptions[m_OptionIndex].GetEntity().SetPosition(v3NewOptionPosition);
             m_MenuOptions[m_OptionIndex].Refresh(m_StartIndex);
           }
         }
@@ -526,8 +526,8 @@ namespace Jet.Menus
       // A clip box keeps the area that SetMenuData or Reset took from it.
       if(m_ClipBox == null || m_FullScreen == true)
       {
-        m_ScrollAreaTL = (Vector3)GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
-        m_ScrollAreaBR = (Vector3)GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+        m_ScrollAreaTL = GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+        m_ScrollAreaBR = GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
       }
 
       // In case start position wasn't retrieved by this point
@@ -627,13 +627,13 @@ namespace Jet.Menus
         Vector2     v2TL, v2BR;
         m_ClipBox.GetBounds(out v2TL, out v2BR);
 
-        m_ScrollAreaTL = (Vector3)((Vector4)v2TL);
-        m_ScrollAreaBR = (Vector3)((Vector4)v2BR);
+        m_ScrollAreaTL = v2TL;
+        m_ScrollAreaBR = v2BR;
       }
       else
       {
-        m_ScrollAreaTL = (Vector3)GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
-        m_ScrollAreaBR = (Vector3)GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+        m_ScrollAreaTL = GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+        m_ScrollAreaBR = GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
       }
 
       // Clamp scroll panel region
@@ -645,15 +645,15 @@ namespace Jet.Menus
         for(int ii = 0; ii < m_MenuOptions.Count; ii++)
         {
           Vector3     v3OptionPosition = m_StartPosition + (m_Spacing * ii);
-          m_MenuOptions[ii].GetEntity().SetPosition((Vector4)v3OptionPosition);
+          m_MenuOptions[ii].GetEntity().SetPosition(v3OptionPosition);
         }
       }
       m_StartIndex = 0;
       m_OptionIndex = 0;
-      m_Velocity = (Vector4)Vector3.zero;
+      m_Velocity = Vector3.zero;
 
 
-      m_SVGGroup.SetOffset((Vector4)Vector3.zero);
+      m_SVGGroup.SetOffset(Vector3.zero);
     }
 
     // Refresh items
@@ -702,8 +702,8 @@ namespace Jet.Menus
     {
       m_FullScreenScrollAreaBorder = percent;
 
-      m_ScrollAreaTL = (Vector3)GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
-      m_ScrollAreaBR = (Vector3)GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+      m_ScrollAreaTL = GetLayer().ScreenSpaceToSVGSpace(new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
+      m_ScrollAreaBR = GetLayer().ScreenSpaceToSVGSpace(Vector2.one - new Vector2(m_FullScreenScrollAreaBorder, m_FullScreenScrollAreaBorder));
     }
     
     // Set screen bottom
