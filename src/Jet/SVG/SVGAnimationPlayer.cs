@@ -283,13 +283,11 @@ namespace Jet.SVG
 					if ( animation != null )
 					{
 						int numHierarchyNodes = hierarchy.GetNumHierarchyNodes();
-						int numBound = 0;
 						int numAnimationNodes = animation.NumNodes();
 						for( int i = 0; i < numAnimationNodes; i++ )
 						{
 							AnimNode<SVGAnimationFrame> node = animation.GetNode(i);
 							string nodeName = node.GetName();
-							bool found = false;
 							for( int j = 0; j < numHierarchyNodes; j++ )
 							{
 								SVGEntity hierarchyNode = hierarchy.GetHierarchyNode(j);
@@ -313,8 +311,6 @@ namespace Jet.SVG
 											// track 0. Zero means unbound, and UpdateEntity skips
 											// those nodes.
 											hierarchyNode.SetAnimationId( i | unchecked((int)0xffff0000) );
-											found = true;
-											numBound++;
 											break;
 										}
 									}
@@ -373,11 +369,6 @@ namespace Jet.SVG
 					int start = -1;
 					int end = -1;
 					GetHierarchyGroupRange( m_Hierarchy, Root, out start, out end );
-
-					for( int i = start; i <= end; i++ )
-					{
-						SVGEntity node = Root.GetHierarchyNode(i);
-					}
 
 					for( int i = 0; i < numNodes; i++ )
 					{
